@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class HelpEventHandler : MonoBehaviour {
+	public static string fromScene;
+}

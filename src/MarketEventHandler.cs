@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MarketEventHandler : MonoBehaviour {
+	public static string fromScene;
+}
