@@ -15,7 +15,7 @@ public class StoreAssetItem : IStoreAssets {
 	public const string FOURHUNDMUFF_PACK_PRODUCT_ID = "android.test.purchased";
 
 	/** Virtual Currencies **/
-	public static VirtualCurrency MUFFIN_CURRENCY = new VirtualCurrency("Muffins", string.Empty, "currency_muffin");
+	public static VirtualCurrency MUFFIN_CURRENCY = new VirtualCurrency("Muffins", string.Empty, MUFFIN_CURRENCY_ITEM_ID);
 	
 	/** Virtual Goods **/
 	public static VirtualGood NO_ADS_LTVG = new LifetimeVG("No Ads", "No More Ads!", NO_ADS_LIFETIME_PRODUCT_ID, new PurchaseWithMarket(NO_ADS_LIFETIME_PRODUCT_ID, 0.99));
